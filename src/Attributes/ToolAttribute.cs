@@ -6,7 +6,7 @@ namespace MelvaNor.TurboXPTools.Attributes
     /// Marks an ITool class for MasterForm, which creates the marked tools in ID order and opens
     /// SettingsForm, created with the tool, from the tray's Settings menu.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+    [AttributeUsage(AttributeTargets.Class)]
     public class ToolAttribute : Attribute
     {
         public ToolAttribute(int id, Type settingsForm)
