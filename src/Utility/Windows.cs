@@ -85,8 +85,12 @@ namespace MelvaNor.TurboXPTools.Utility
         /// </summary>
         public static List<DesktopIcon> GetDesktopIcons()
         {
+            return GetDesktopIcons(GetDesktopListView());
+        }
+
+        private static List<DesktopIcon> GetDesktopIcons(IntPtr listView)
+        {
             var icons = new List<DesktopIcon>();
-            IntPtr listView = GetDesktopListView();
             if (listView == IntPtr.Zero)
             {
                 return icons;
@@ -130,8 +134,8 @@ namespace MelvaNor.TurboXPTools.Utility
         public static void SetDesktopIcons(List<DesktopIcon> icons)
         {
             // Saved icons carry no Index, so they are matched by name to the icons there now.
-            List<DesktopIcon> current = GetDesktopIcons();
             IntPtr listView = GetDesktopListView();
+            List<DesktopIcon> current = GetDesktopIcons(listView);
             foreach (var icon in icons)
             {
                 DesktopIcon match = current.FirstOrDefault(c => c.Name == icon.Name);
