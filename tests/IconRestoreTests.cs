@@ -40,6 +40,10 @@ namespace MelvaNor.TurboXPTools.Tests
             loaded.OnLoad();
             Assert.Equal(new[] { "My Computer 20 20", "Recycle Bin 20 100", "Old File 20 180" },
                 loaded.IconLayouts.Single(l => l.ID == id).Icons.Select(i => i.Name + " " + i.X + " " + i.Y));
+
+            // A second save within the same second gets an ID of its own, so the first still restores.
+            iconRestore.SaveCurrentDesktop();
+            iconRestore.RestoreDesktopIcons(id);
         }
 
         [Fact]

@@ -91,10 +91,9 @@ namespace MelvaNor.TurboXPTools.Tools.Logic
         public void SaveCurrentDesktop()
         {
             var layout = new DesktopIconLayout();
-            // The ID has one-second resolution and a 12-hour clock without AM/PM, so two saves in
-            // the same second, or twelve hours apart on the same date, yield equal IDs and break
-            // the Single lookup on restore.
-            layout.ID = string.Format("Desktop Layout - {0}", DateTime.Now.ToString("MM/dd/yy hh:mm:ss"));
+            // The ID has millisecond resolution and a 24-hour clock, so each save gets its own ID
+            // for the Single lookup on restore.
+            layout.ID = string.Format("Desktop Layout - {0}", DateTime.Now.ToString("MM/dd/yy HH:mm:ss.fff"));
             layout.Icons = Windows.GetDesktopIcons();
             IconLayouts.Add(layout);
             SaveLayouts();
