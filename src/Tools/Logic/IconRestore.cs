@@ -91,8 +91,8 @@ namespace MelvaNor.TurboXPTools.Tools.Logic
         public void SaveCurrentDesktop()
         {
             var layout = new DesktopIconLayout();
-            // The ID has millisecond resolution and a 24-hour clock, so each save gets its own ID
-            // for the Single lookup on restore.
+            // The ID has millisecond resolution and a 24-hour clock, so saves made moments or twelve
+            // hours apart get IDs of their own for the Single lookup on restore.
             layout.ID = string.Format("Desktop Layout - {0}", DateTime.Now.ToString("MM/dd/yy HH:mm:ss.fff"));
             layout.Icons = Windows.GetDesktopIcons();
             IconLayouts.Add(layout);
