@@ -79,7 +79,7 @@ namespace MelvaNor.TurboXPTools.Utility
         {
             // Missing children fall back to defaults, but present values that are not valid
             // booleans or integers still throw.
-            ProgramReference program = new ProgramReference()
+            return new ProgramReference()
             {
                 Type = (ProgramType)Enum.Parse(typeof(ProgramType), element.Name.ToString(), true),
                 Group = element.GetChildValue("Group", string.Empty),
@@ -89,7 +89,6 @@ namespace MelvaNor.TurboXPTools.Utility
                 RunAtStartup = bool.Parse(element.GetChildValue("RunAtStartup", "False")),
                 Index = int.Parse(element.GetChildValue("Index", "0"))
             };
-            return program;
         }
     }
 }

@@ -52,8 +52,7 @@ namespace MelvaNor.TurboXPTools.Tools.Logic
             {
                 return;
             }
-            var elements = XElement.Parse(xml).Elements();
-            foreach (var element in elements)
+            foreach (var element in XElement.Parse(xml).Elements())
             {
                 IconLayouts.Add(DesktopIconLayout.FromXElement(element));
             }
